@@ -1,10 +1,5 @@
 using UnityEngine;
 
-public interface ILocer
-{
-
-}
-
 public class BallData: LocerData
 {
     public enum BallType

@@ -6,5 +6,6 @@ using UnityEngine;
 public enum LangType
 {
 	en,
-	jp
+	jp,
+	En = en
 }

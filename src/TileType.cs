@@ -16,4 +16,5 @@ public enum TileType
 	Score,
 	Ignore,
 	DongRed,
+	None = Null,
 };
