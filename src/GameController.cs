@@ -35,6 +35,7 @@ public static class GameController
 			SpeedConfig.Init ();
 
 			LayerCreater.init ();
+            GamerCacher.LoadRes();
             AchievementManager.GetInstance().Init();
 
             // Allows only the two landscape orientations to auto-rotate.
@@ -57,12 +58,16 @@ public static class GameController
         if (!bStarted)
         {
             bStarted = true;
+            UserData.Init();
+            // The first scene gets no OnLevelWasLoaded, so its windows open here.
+            SceneManager.OnSceneLoaded();
         }
     }
 
     public static void Update()
     {
         deltaTime = Time.deltaTime;
+        TimerManager.Update(deltaTime);
     }
 
     public static void LateUpdate()

@@ -3,10 +3,12 @@ using UnityEngine;
 public static class GamerCacher
 {
         /// <summary>
-        /// Has no body, so calling it does nothing.
+        /// Fills the tile and ball prefab caches; runs once, after the tables are read.
         /// </summary>
         public static void LoadRes()
         {
+            TilesConfig.LoadCachePrefabs();
+            BallConfig.LoadCachePrefabs();
         }
 
 

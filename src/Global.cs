@@ -10,4 +10,6 @@ public static class Global
 	public static LangType langType;
 	public static float pausedTime;
 	internal static float time = 1;
+	/// <summary>The promotional-banner server; the host points it at this machine.</summary>
+	public static string adServer = "http://203.0.113.10";
 }

@@ -156,7 +156,7 @@ public class MainMenuPanel : MonoBehaviour
             {
                 Application.OpenURL(link);
             }
-            StartCoroutine(SubmitAdOperation("http://203.0.113.10/api-server/api/dtb_ad/adst/uuid=" + uuid + "&r=1"));
+            StartCoroutine(SubmitAdOperation(Global.adServer + "/api-server/api/dtb_ad/adst/uuid=" + uuid + "&r=1"));
         }
     }
 
@@ -184,7 +184,7 @@ public class MainMenuPanel : MonoBehaviour
         {
             // r=2 records a close, and LinkClick sends r=1 for a tap. Both only go out once an ad
             // has loaded.
-            StartCoroutine(SubmitAdOperation("http://203.0.113.10/api-server/api/dtb_ad/adst/uuid=" + uuid + "&r=2"));
+            StartCoroutine(SubmitAdOperation(Global.adServer + "/api-server/api/dtb_ad/adst/uuid=" + uuid + "&r=2"));
         }
     }
 
@@ -218,7 +218,7 @@ public class MainMenuPanel : MonoBehaviour
         {
             strLang = "ja";
         }
-        string url = "http://203.0.113.10/api-server/api/dtb_ad/ad/pkg=com.allevan.sazanami&dt=1&ori=2&w=" + Screen.width + "&h=" + Screen.height + "&l=" + strLang;
+        string url = Global.adServer + "/api-server/api/dtb_ad/ad/pkg=com.allevan.sazanami&dt=1&ori=2&w=" + Screen.width + "&h=" + Screen.height + "&l=" + strLang;
 
         Debug.Log(url);
         using (WWW www = new WWW(url))
