@@ -333,12 +333,12 @@ public class LayerMoveCtrl
                     //逼近darkZone
                     if (tfLayers[0].position.z < CHECK_NOW_HIT)
                     {
+                        // Every new hit resets speed from GamerData before the check, so slow-downs
+                        // from SlowChange last until the next layer reaches the hit zone.
+                        speed = GamerData.GetInstance().GetSpeed();
                         checkHitCallBack(); //新的一层到达底部，开始检测是否击中
 
                         nowLayerStatus = NowLayerStatus.three;
-                        // Every new hit resets speed from GamerData, so slow-downs from SlowChange
-                        // only last until the next layer reaches the hit zone.
-                        speed = GamerData.GetInstance().GetSpeed();
                         CheckDong(GamerData.GetInstance().nowLayer, tfLocks[1]);
                     }
                     break;
