@@ -41,6 +41,7 @@ public static class Play
     public static void Run(params string[] lines)
     {
         foreach (string line in lines) Program.Run(line);
+        Xunit.Assert.Empty(Host.errors);
     }
 
     public static string Show(string name = null) { return Host.Dump(name); }
