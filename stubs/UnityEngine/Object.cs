@@ -8,7 +8,7 @@ using System.Linq;
 namespace UnityEngine
 {
     [Flags]
-    public enum HideFlags { None = 0, HideInHierarchy = 1, DontSave = 52, HideAndDontSave = 61 }
+    public enum HideFlags { None = 0, HideAndDontSave = 61 }
 
     [AttributeUsage(AttributeTargets.Class)]
     public class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
@@ -73,7 +73,6 @@ namespace UnityEngine
         private bool active = true;
         public string tag = "Untagged";
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name, params Type[] types) : this(name, true, types.Contains(typeof(RectTransform)))
         {
             foreach (Type t in types) if (t != typeof(Transform) && t != typeof(RectTransform)) AddComponent(t);
@@ -183,7 +182,6 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
         public Transform transform { get { return gameObject.transform; } }
         public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
-        public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
 
         internal virtual Component CloneFor(GameObject owner)
@@ -246,8 +244,6 @@ namespace UnityEngine
             Host.Resume(co);
             return co;
         }
-
-        public static void print(object message) { Debug.Log(message); }
     }
 
     public class Transform : Component
@@ -262,7 +258,6 @@ namespace UnityEngine
 
         public Transform parent { get { return parentTF; } set { SetParent(value, true); } }
 
-        public void SetParent(Transform p) { SetParent(p, true); }
         public void SetParent(Transform p, bool worldPositionStays)
         {
             Vector3 world = position;
@@ -279,7 +274,6 @@ namespace UnityEngine
             get { return parentTF == null ? localPosition : parentTF.position + localPosition; }
             set { localPosition = parentTF == null ? value : value - parentTF.position; }
         }
-        public Vector3 eulerAngles { get { return localRotation.eulerAngles; } }
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
 

@@ -43,21 +43,17 @@ namespace UnityEngine
     public static class Input
     {
         internal static List<Touch> touchList = new List<Touch>();
-        public static Touch[] touches { get { return touchList.ToArray(); } }
         public static int touchCount { get { return touchList.Count; } }
         public static Touch GetTouch(int index) { return touchList[index]; }
         public static Vector3 mousePosition { get; internal set; }
         private static Touch? First { get { return touchList.Count > 0 ? touchList[0] : (Touch?)null; } }
-        public static bool GetMouseButtonDown(int button) { return button == 0 && First?.phase == TouchPhase.Began; }
         public static bool GetMouseButtonUp(int button) { return button == 0 && First?.phase == TouchPhase.Ended; }
-        public static bool GetMouseButton(int button) { return button == 0 && First != null && First?.phase != TouchPhase.Ended; }
     }
 
     /// <summary>Log lines go to standard error; errors are also kept in Host.errors.</summary>
     public static class Debug
     {
         public static void Log(object message) { Console.Error.WriteLine(message); }
-        public static void LogWarning(object message) { Console.Error.WriteLine("Warning: " + message); }
         public static void LogError(object message)
         {
             Console.Error.WriteLine("Error: " + message);

@@ -22,7 +22,6 @@ namespace UnityEngine.SocialPlatforms
 
     public interface IAchievementDescription
     {
-        string id { get; set; }
     }
 }
 
