@@ -78,7 +78,7 @@ public static class Program
                 Touch(int.Parse(w[1]), phase, P(w[3], w[4]));
                 break;
             case "wait":
-                int frames = Math.Max(1, (int)Math.Round(float.Parse(w[1], System.Globalization.CultureInfo.InvariantCulture) * 60));
+                int frames = Math.Max(1, (int)Math.Round(F(w[1]) * 60));
                 for (int i = 0; i < frames; i++) Host.Step(FRAME);
                 break;
             default:
@@ -88,7 +88,8 @@ public static class Program
         return true;
     }
 
-    private static Vector2 P(string x, string y) { return new Vector2(float.Parse(x), float.Parse(y)); }
+    private static float F(string s) { return float.Parse(s, System.Globalization.CultureInfo.InvariantCulture); }
+    private static Vector2 P(string x, string y) { return new Vector2(F(x), F(y)); }
 
     private static void Touch(int finger, TouchPhase phase, Vector2 pos)
     {
