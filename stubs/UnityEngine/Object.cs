@@ -160,15 +160,9 @@ namespace UnityEngine
         {
             if (destroyed) return;
             foreach (Transform child in transform.children.ToArray()) child.gameObject.DestroyNow();
-            bool wasActive = activeInHierarchy;
             foreach (Component c in components.ToArray())
             {
-                MonoBehaviour mb = c as MonoBehaviour;
-                if (mb != null && mb.awoken && !mb.destroyed)
-                {
-                    if (wasActive && mb.enabled) Host.Send(mb, "OnDisable");
-                    Host.Send(mb, "OnDestroy");
-                }
+                c.SendDestroyMessages();
                 c.destroyed = true;
             }
             transform.Detach();
@@ -194,11 +188,19 @@ namespace UnityEngine
         /// <summary>Resets what a copy must not share with its original.</summary>
         internal virtual void OnCloned() { }
 
+        /// <summary>OnDisable (if it was enabled and active) then OnDestroy, for an awake behaviour.</summary>
+        internal void SendDestroyMessages()
+        {
+            MonoBehaviour mb = this as MonoBehaviour;
+            if (mb == null || !mb.awoken || mb.destroyed) return;
+            if (mb.enabled && gameObject.activeInHierarchy) Host.Send(mb, "OnDisable");
+            Host.Send(mb, "OnDestroy");
+        }
+
         internal override void DestroyNow()
         {
             if (destroyed) return;
-            MonoBehaviour mb = this as MonoBehaviour;
-            if (mb != null && mb.awoken) Host.Send(mb, "OnDestroy");
+            SendDestroyMessages();
             destroyed = true;
             gameObject.components.Remove(this);
         }
