@@ -46,7 +46,7 @@ namespace UnityEngine
             PlayerPrefs.Load();
             Social.Reset();
             Time.timeScale = 1;
-            Time.time = Time.realtimeSinceStartup = Time.deltaTime = Time.unscaledDeltaTime = 0;
+            Time.realtimeSinceStartup = Time.deltaTime = Time.unscaledDeltaTime = 0;
             AudioListener.volume = 1;
         }
 
@@ -67,7 +67,6 @@ namespace UnityEngine
         {
             Time.unscaledDeltaTime = dt;
             Time.deltaTime = dt * Time.timeScale;
-            Time.time += Time.deltaTime;
             Time.realtimeSinceStartup += dt;
             Input.touchList = fingers.Values.ToList();
             if (Input.touchCount > 0) Input.mousePosition = Input.touchList[0].position;
@@ -201,31 +200,21 @@ namespace UnityEngine
             catch (TargetInvocationException e) { Debug.LogError(e.InnerException); }
         }
 
+        /// <summary>The game's coroutines wait only on a WWW (or a frame).</summary>
         private static bool Ready(object wait)
         {
-            if (wait is float) return Time.time >= (float)wait;
             WWW www = wait as WWW;
             if (www != null) { www.task.Wait(TimeSpan.FromSeconds(15)); return www.isDone; }
-            Coroutine co = wait as Coroutine;
-            return co == null || co.done;
+            return true;
         }
 
         internal static void Resume(Coroutine co)
         {
-            while (co.stack.Count > 0)
-            {
-                IEnumerator top = co.stack.Peek();
-                bool more;
-                try { more = top.MoveNext(); }
-                catch (Exception e) { Debug.LogError(e); co.done = true; return; }
-                if (!more) { co.stack.Pop(); continue; }
-                object current = top.Current;
-                if (current is IEnumerator) { co.stack.Push((IEnumerator)current); continue; }
-                WaitForSeconds wait = current as WaitForSeconds;
-                co.waitFor = wait != null ? Time.time + wait.seconds : current;
-                return;
-            }
-            co.done = true;
+            bool more;
+            try { more = co.routine.MoveNext(); }
+            catch (Exception e) { Debug.LogError(e); co.done = true; return; }
+            if (more) co.waitFor = co.routine.Current;
+            else co.done = true;
         }
     }
 

@@ -11,10 +11,6 @@ namespace UnityEngine
         public static float Distance(Vector2 a, Vector2 b) { return (float)Math.Sqrt((a.x - b.x) * (a.x - b.x) + (a.y - b.y) * (a.y - b.y)); }
         public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
         public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
-        public static bool operator ==(Vector2 a, Vector2 b) { return a.x == b.x && a.y == b.y; }
-        public static bool operator !=(Vector2 a, Vector2 b) { return !(a == b); }
-        public override bool Equals(object o) { return o is Vector2 && this == (Vector2)o; }
-        public override int GetHashCode() { return x.GetHashCode() ^ y.GetHashCode() << 2; }
         public override string ToString() { return string.Format("({0:F1}, {1:F1})", x, y); }
     }
 
@@ -29,10 +25,6 @@ namespace UnityEngine
         public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
         public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
         public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
-        public static bool operator ==(Vector3 a, Vector3 b) { return a.x == b.x && a.y == b.y && a.z == b.z; }
-        public static bool operator !=(Vector3 a, Vector3 b) { return !(a == b); }
-        public override bool Equals(object o) { return o is Vector3 && this == (Vector3)o; }
-        public override int GetHashCode() { return x.GetHashCode() ^ y.GetHashCode() << 2 ^ z.GetHashCode() >> 2; }
         public override string ToString() { return string.Format("({0:F1}, {1:F1}, {2:F1})", x, y, z); }
     }
 

@@ -222,10 +222,10 @@ namespace UnityEngine
         }
     }
 
-    public class Coroutine : YieldInstruction
+    public class Coroutine
     {
         internal MonoBehaviour owner;
-        internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
+        internal IEnumerator routine;
         internal object waitFor;
         internal bool done;
     }
@@ -241,7 +241,7 @@ namespace UnityEngine
         {
             Coroutine co = new Coroutine();
             co.owner = this;
-            co.stack.Push(routine);
+            co.routine = routine;
             Host.coroutines.Add(co);
             Host.Resume(co);
             return co;
@@ -255,8 +255,6 @@ namespace UnityEngine
         public Vector3 localPosition;
         public Quaternion localRotation = Quaternion.identity;
         public Vector3 localScale = Vector3.one;
-
-        internal override Component CloneFor(GameObject owner) { throw new InvalidOperationException(); }
 
         public Transform parent { get { return parentTF; } set { SetParent(value, true); } }
 

@@ -16,7 +16,6 @@ namespace UnityEngine
         public static float timeScale = 1;
         public static float deltaTime { get; internal set; }
         public static float unscaledDeltaTime { get; internal set; }
-        public static float time { get; internal set; }
         public static float realtimeSinceStartup { get; internal set; }
     }
 
@@ -149,14 +148,6 @@ namespace UnityEngine
         }
     }
 
-    public class YieldInstruction { }
-
-    public class WaitForSeconds : YieldInstruction
-    {
-        internal float seconds;
-        public WaitForSeconds(float seconds) { this.seconds = seconds; }
-    }
-
     /// <summary>A real HTTP GET.</summary>
     public class WWW : IDisposable
     {
@@ -182,7 +173,6 @@ namespace UnityEngine
 
         public bool isDone { get { return task.IsCompleted; } }
         public string error { get { return isDone ? failure : null; } }
-        public byte[] bytes { get { return data; } }
         public string text { get { return Encoding.UTF8.GetString(data); } }
         public Texture2D texture { get { return Texture2D.FromImage(data); } }
         public void Dispose() { }
@@ -209,7 +199,6 @@ namespace UnityEngine
 
     public class Sprite : Object
     {
-        public Texture2D texture { get; private set; }
         public Rect rect { get; private set; }
 
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
@@ -219,7 +208,7 @@ namespace UnityEngine
                 Debug.LogError("Could not create a sprite: the rect does not fit in the texture.");
                 return null;
             }
-            return new Sprite { texture = texture, rect = rect };
+            return new Sprite { rect = rect };
         }
     }
 
@@ -231,10 +220,9 @@ namespace UnityEngine
 
     public class Material : Object
     {
-        public Shader shader;
         public Vector2 mainTextureOffset;
-        public Material(Shader shader) { this.shader = shader; }
-        public Material(Material source) { shader = source.shader; mainTextureOffset = source.mainTextureOffset; }
+        public Material(Shader shader) { }
+        public Material(Material source) { mainTextureOffset = source.mainTextureOffset; }
     }
 
     public class Renderer : Component
@@ -297,7 +285,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Vector3 point { get; internal set; }
-        public float distance { get; internal set; }
         public Collider collider { get; internal set; }
         public Transform transform { get { return collider.transform; } }
     }
@@ -307,7 +294,6 @@ namespace UnityEngine
     /// <summary>An axis-aligned box around its object's position.</summary>
     public class BoxCollider : Collider
     {
-        public Vector3 center;
         public Vector3 size = Vector3.one;
     }
 
@@ -322,7 +308,7 @@ namespace UnityEngine
             {
                 BoxCollider box = go.GetComponent<BoxCollider>();
                 if (box == null) continue;
-                Vector3 c = go.transform.position + box.center;
+                Vector3 c = go.transform.position;
                 float near = 0, far = float.MaxValue;
                 float[] o = { ray.origin.x, ray.origin.y, ray.origin.z }, d = { ray.direction.x, ray.direction.y, ray.direction.z };
                 float[] lo = { c.x - box.size.x / 2, c.y - box.size.y / 2, c.z - box.size.z / 2 };
@@ -337,7 +323,7 @@ namespace UnityEngine
                 if (near <= far && near < best)
                 {
                     best = near;
-                    hitInfo = new RaycastHit { point = ray.GetPoint(near), distance = near, collider = box };
+                    hitInfo = new RaycastHit { point = ray.GetPoint(near), collider = box };
                 }
             }
             return best < float.MaxValue;

@@ -9,14 +9,12 @@ namespace UnityEngine.SocialPlatforms
 {
     public interface ILocalUser
     {
-        bool authenticated { get; }
         void Authenticate(Action<bool> callback);
     }
 
     public interface IAchievement
     {
         string id { get; set; }
-        double percentCompleted { get; set; }
         bool completed { get; }
     }
 
@@ -37,8 +35,7 @@ namespace UnityEngine
     {
         private class LocalUser : ILocalUser
         {
-            public bool authenticated { get; set; }
-            public void Authenticate(Action<bool> callback) { authenticated = true; callback(true); }
+            public void Authenticate(Action<bool> callback) { callback(true); }
         }
 
         private class Achievement : IAchievement
