@@ -40,7 +40,7 @@ public class AchievementTests
     }
 
     [Fact]
-    public void ReachingItsValueMarksAnAchievementDoneAndReportsItOnce()
+    public void ReachingItsValueMarksAnAchievementDoneAndReportsIt()
     {
         Play.Start();
         Manager.AddProgress("k", 4);

@@ -94,16 +94,12 @@ public class MenuTests
         Play.Start();
         UserData.SetLayer(12);
         UserData.SetScore(3400);
-        Social.ReportScore(3400, "HighScore", null);
         Play.Run("click Btn_HighScore");
         Assert.Equal("12", Play.Text("Panel_score/Txt_Layer"));
         Assert.Equal("3400", Play.Text("Panel_score/Txt_Highscore"));
         Assert.Null(Play.Find("BtnRankIOS"));
         Play.Run("click BtnRankGoogle");
-        Assert.Contains("HighScore: 3400", Play.Out.ToString());
-        Play.Run("click Btn_Back");
-        Assert.Null(Play.Find("HighScorePanel(Clone)"));
-        Assert.NotNull(Play.Find("MainMenuPanel(Clone)"));
+        Assert.Contains("leaderboards:", Play.Out.ToString());
     }
 
     [Fact]

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
@@ -30,6 +31,7 @@ public static class Play
         Guide.isGuide = false;
         Billing.answerPaid = false;
         TimerManager.Clear();
+        typeof(GameOverPanel).GetField("showFeedbackTime", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0f);
         if (!firstLaunch) UserData.SaveIsFirst();
         if (!guide) UserData.SaveGuide(0);
         UserData.Init();

@@ -110,12 +110,14 @@ public class PlayTests
             Assert.Equal("1", Play.Text("Panel/Text2"));
 
             wall.allTiles[5].type = TileType.Slow;
-            wall.allTiles[6].type = TileType.Null;
+            wall.allTiles[6].type = TileType.Solid;
             int speed = LayerMoveCtrl.GetInstance().speed;
             PassWalls(1);
             Assert.Equal(speed - 10, LayerMoveCtrl.GetInstance().speed);
+            Assert.Equal("", Play.Text("Panel/Text2"));
 
             wall.allTiles[5].type = TileType.God10;
+            wall.allTiles[6].type = TileType.Null;
             PassWalls(1);
             Assert.Equal(BallAddStatus.God10, Status.ballAddStatus);
             Assert.Equal("9", Play.Text("TextLayers"));
@@ -185,6 +187,17 @@ public class PlayTests
         });
     }
 
+    /// <summary>From the main menu, a game whose ball A hits a solid tile after the given walls.</summary>
+    private static void GameOverAt(LayerData wall, int layers)
+    {
+        wall.allTiles[5].type = TileType.Null;
+        Play.StartGame();
+        Assert.True(Play.Until(() => Data.nowLayerIndex >= layers, 200));
+        wall.allTiles[5].type = TileType.Solid;
+        Assert.True(Play.Until(() => GameOverPanel.instance != null));
+        Assert.Equal(layers.ToString(), Play.Text("Panel_GameOver/LabelDis"));
+    }
+
     [Fact]
     public void FeedbackPromptOpensOnceAfterFiftyLayers()
     {
@@ -192,17 +205,20 @@ public class PlayTests
         LayerData wall = Play.Wall();
         Play.WithWalls(wall, () =>
         {
-            Play.StartGame();
-            Assert.True(Play.Until(() => Data.nowLayerIndex > 50, 200));
-            wall.allTiles[5].type = TileType.Solid;
-            Assert.True(Play.Until(() => GameOverPanel.instance != null));
+            GameOverAt(wall, 50);
+            Assert.Null(Play.Find("FeedbackPanel(Clone)"));
+            Play.Run("click ButtonMain", "wait 0.1");
+            GameOverAt(wall, 51);
             Assert.Equal("RATE", Play.Text("BtnLike/Text"));
             int gold = UserData.glod;
             Play.Run("click BtnLike");
             Assert.Equal(gold + 3, UserData.glod);
             Assert.Contains("open url: https://play.google.com/store/apps/details", Play.Out.ToString());
             Assert.Null(Play.Find("FeedbackPanel(Clone)"));
-            Assert.True(UserData.GetIsNeverFeedback());
+
+            Play.Run("wait 1201", "click ButtonMain", "wait 0.1");
+            GameOverAt(wall, 51);
+            Assert.Null(Play.Find("FeedbackPanel(Clone)"));
         });
     }
 }

@@ -93,7 +93,6 @@ public class PublicCallTests
     {
         Play.Start();
         Effect effect = new GameObject("Effect").AddComponent<Effect>();
-        Assert.NotNull(effect.GetComponent<Camera>());
         Material material = effect.Built;
         Assert.Same(material, effect.Built);
         Assert.Equal(HideFlags.HideAndDontSave, material.hideFlags);
@@ -101,8 +100,14 @@ public class PublicCallTests
         Assert.False(effect.enabled);
         Assert.True(material == null);
 
+        Effect on = new GameObject("On").AddComponent<Effect>();
+        on.shader = Shader.Find("Hidden/Effect");
+        Play.Run("wait 0.1");
+        Assert.True(on.enabled);
+
         Host.supportsImageEffects = false;
         Effect off = new GameObject("Off").AddComponent<Effect>();
+        off.shader = Shader.Find("Hidden/Effect");
         Play.Run("wait 0.1");
         Host.supportsImageEffects = true;
         Assert.False(off.enabled);

@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Text.Json;
 using Xunit;
@@ -19,7 +20,7 @@ public class SaveTests
         Assert.Contains("Label \"" + ints.GetProperty("maxLayer").GetInt32() + "\"", second);
         Assert.Contains("Label \"" + ints.GetProperty("maxScore").GetInt32() + "\"", second);
         Assert.Contains("Text \"スタート\"", second);
-        Assert.Contains("    Off [button]", second);
+        Assert.Contains("ToggleSound" + Environment.NewLine + "    Off [button]", second);
         Assert.Contains("Btn_JP [toggle on]", second);
     }
 }

@@ -1,4 +1,6 @@
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
 
@@ -81,7 +83,11 @@ public class ShopTests
     public void BannerLoadsItsImageAndReportsTapAndClose()
     {
         StringWriter serverOut = new StringWriter();
-        AdServer server = new AdServer(18765, serverOut);
+        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        AdServer server = new AdServer(port, serverOut);
         try
         {
             Play.Start();

@@ -215,6 +215,8 @@ namespace UnityEngine
     public class Shader : Object
     {
         internal Shader() { }
+        /// <summary>No shaders ship here: every name is found, and every shader is supported.</summary>
+        public static Shader Find(string name) { return new Shader { name = name }; }
         public bool isSupported { get { return true; } }
     }
 
@@ -243,9 +245,9 @@ namespace UnityEngine
 
     public class AudioSource : Behaviour
     {
-        /// <summary>The clips played, for the host to read.</summary>
+        /// <summary>The clips played (heard at AudioListener.volume), for the host to read.</summary>
         public readonly List<AudioClip> played = new List<AudioClip>();
-        public void PlayOneShot(AudioClip clip) { if (AudioListener.volume > 0) played.Add(clip); }
+        public void PlayOneShot(AudioClip clip) { played.Add(clip); }
     }
 
     /// <summary>A perspective camera looking along +z, field of view 60 degrees, on the host's screen.</summary>
