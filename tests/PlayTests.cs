@@ -216,6 +216,7 @@ public class PlayTests
             Assert.Contains("open url: https://play.google.com/store/apps/details", Play.Out.ToString());
             Assert.Null(Play.Find("FeedbackPanel(Clone)"));
 
+            // Past the prompt's 20-minute pause, so only the saved answer keeps it shut.
             Play.Run("wait 1201", "click ButtonMain", "wait 0.1");
             GameOverAt(wall, 51);
             Assert.Null(Play.Find("FeedbackPanel(Clone)"));

@@ -1,7 +1,6 @@
 // The host's part of the engine stand-in (not Unity API): loads scenes through the builder the host
 // gives, steps frames, feeds touches, presses buttons by path, prints the active hierarchy, reads views.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
