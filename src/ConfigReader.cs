@@ -40,7 +40,8 @@ public static class ConfigReader
                 else
                 {
                     Dictionary<string, string> sTmpConfig = new Dictionary<string, string>();
-                    string[] sParams = data2.Split(new string[] { "\t" }, StringSplitOptions.None);
+                    // Only the end is trimmed, so an empty first cell keeps every cell in its column.
+                    string[] sParams = data.TrimEnd().Split(new string[] { "\t" }, StringSplitOptions.None);
 
                     for (int index = 0; index < runLines.Length; index++)
                     {

@@ -252,6 +252,8 @@ public class MainGamePanel :MonoBehaviour {
     {
         GamerData.GetInstance().ScoreChangeEvent -= UpdateScore;
         GamerData.GetInstance().LayerIndexChangeEvent -= UpdateLayer;
+        GamerData.GetInstance().ItemChangeEvent -= AddItemHandler;
         BallNowAddStatus.GetInstance().BallAddStatusChange -= BallAddStatusChangeHandler;
+        BallNowAddStatus.GetInstance().BallAddStatusCountChange -= BallAddStatusCountChangeHandler;
     }
 }

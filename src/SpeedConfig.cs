@@ -42,9 +42,8 @@ public class SpeedConfig
 
     public static float GetLevel(int id)
     {
-        // float.Parse uses the current culture, so a decimal point may fail to parse under locales
-        // that use a comma.
-        return float.Parse(((Hashtable)htDatas[id])["Level"].ToString());
+        // The table writes a decimal point whatever the device's locale.
+        return float.Parse(((Hashtable)htDatas[id])["Level"].ToString(), System.Globalization.CultureInfo.InvariantCulture);
     }
 
 }

@@ -76,6 +76,19 @@ public class PublicCallTests
     }
 
     [Fact]
+    public void TableRowWithAnEmptyFirstCellKeepsEachCellUnderItsColumn()
+    {
+        string file = System.IO.Path.Combine(AppContext.BaseDirectory, "Resources", "Configs", "EmptyFirstCell.txt");
+        System.IO.File.WriteAllText(file, "ID\tName\tLevel\r\n\tx\t2\r\n");
+        try
+        {
+            Dictionary<string, string> row = ConfigReader.ReadConfigFile("Configs/EmptyFirstCell").Single();
+            Assert.Equal(new[] { "", "x", "2" }, new[] { row["ID"], row["Name"], row["Level"] });
+        }
+        finally { System.IO.File.Delete(file); }
+    }
+
+    [Fact]
     public void ObjectPoolTakesEachTileTypeOnce()
     {
         GameObject go = new GameObject("Solid");
