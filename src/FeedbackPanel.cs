@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// Rating prompt that GameOverPanel spawns under its own UI root. Every button closes it by
-/// deleting this object.
+/// deleting that root.
 /// </summary>
 public class FeedbackPanel : MonoBehaviour {
 
@@ -31,7 +31,7 @@ public class FeedbackPanel : MonoBehaviour {
 		Debug.Log("BtnNo()");
 		// BtnNo and BtnLike call SaveIsFeedback. BtnYes only closes the panel.
 		UserData.SaveIsFeedback();
-		UIManager.DeleteUI(gameObject);
+		UIManager.DeleteUI(transform.parent.gameObject);
 	}
 
 	private void BtnLike()
@@ -54,13 +54,13 @@ public class FeedbackPanel : MonoBehaviour {
 			Application.OpenURL("https://itunes.apple.com/us/app/YOUR_APP_NAME/idYOUR_IOS_APP_ID?l=ja&ls=1&mt=8");
 		}
 		
-		UIManager.DeleteUI(gameObject);
+		UIManager.DeleteUI(transform.parent.gameObject);
 	}
 
 	private void BtnYes()
 	{
 		AudioManager.PlayBtnSound();
 		Debug.Log("BtnYes()");
-		UIManager.DeleteUI(gameObject);
+		UIManager.DeleteUI(transform.parent.gameObject);
 	}
 }

@@ -16,9 +16,9 @@ public static class LayerType
     public static int LAYER_TOUCH;
 
     /// <summary>
-    /// Evaluated at class load, before init runs, when LAYER_BALL is still 0, so this is always 1.
+    /// Read from LAYER_BALL each time, so it holds once init has run.
     /// </summary>
-    public static readonly int LAYER_COUNT = LAYER_BALL + 1;
+    public static int LAYER_COUNT { get { return LAYER_BALL + 1; } }
 
 	/// <summary>
 	/// Needs to run before any LAYER_ field is read; until then they are all 0.

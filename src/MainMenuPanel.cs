@@ -233,9 +233,9 @@ public class MainMenuPanel : MonoBehaviour
                     Debug.Log(www.text);
                     string str = www.text;
                     JsonData dataObject = LitJson.JsonMapper.ToObject(str);
-                    // Only err_code "0" counts as success. The first entry of items is used, and
-                    // an empty items array would make items[0] throw.
-                    if (dataObject["err_code"].ToString() == "0")
+                    // Only err_code "0" with at least one item counts as success. The first entry
+                    // of items is used.
+                    if (dataObject["err_code"].ToString() == "0" && dataObject["data"]["items"].Count > 0)
                     {
                         JsonData data = dataObject["data"];
                         JsonData items = data["items"];
@@ -264,7 +264,7 @@ public class MainMenuPanel : MonoBehaviour
                 // The sprite rect comes from img_width and img_height in the response, not from
                 // the texture. Sprite.Create requires the rect to fit inside the downloaded
                 // texture.
-                Rect rect = new Rect(0, 0, float.Parse(item["img_width"].ToString()), float.Parse(item["img_height"].ToString()));
+                Rect rect = new Rect(0, 0, float.Parse(item["img_width"].ToString(), System.Globalization.CultureInfo.InvariantCulture), float.Parse(item["img_height"].ToString(), System.Globalization.CultureInfo.InvariantCulture));
                 // A pivot of (0, 0) puts the origin at the bottom-left corner of the image.
                 Sprite sp = Sprite.Create(t2d, rect, new Vector2(0, 0));
                 adImg.sprite = sp;

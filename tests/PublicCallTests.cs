@@ -161,7 +161,7 @@ public class PublicCallTests
         Assert.Equal(0.1f, cube.transform.position.x, 3);
         Assert.Equal(0.2f, cube.transform.position.y, 3);
 
-        CanvasScaler scaler = new GameObject("UIRoot", typeof(CanvasScaler)).GetComponent<CanvasScaler>();
+        CanvasScaler scaler = UIManager.rootUI.GetComponent<CanvasScaler>();
         scaler.referenceResolution = new Vector2(1280, 720);
         Vector2 point = test.WordToScenePoint(Vector3.zero);
         Assert.Equal(640, point.x, 2);
