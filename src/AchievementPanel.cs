@@ -18,7 +18,7 @@ public class AchievementPanel : MonoBehaviour
         AchievementManager manager = AchievementManager.GetInstance();
         foreach (int id in AchievementConfig.idList)
         {
-            Transform tf = (Instantiate(Resources.Load<GameObject>("UI/2D/AchievementItem")) as GameObject).transform;
+            Transform tf = Instantiate(Resources.Load<GameObject>("UI/2D/AchievementItem")).transform;
             tf.SetParent(tfContent, false);
             tf.name = id.ToString();
             tf.Find("TextName").GetComponent<Text>().text = AchievementConfig.GetName(id);

@@ -242,10 +242,10 @@ public class BallMoveCtrl {
 			}
 		}
 		else {
-			if(ba.data.cellIndex == index && (int)ba.phase == 0) {
+			if(ba.data.cellIndex == index && ba.phase == BallView.TouchPhase.None) {
 				return ba;
 			}
-			else if(bb.data.cellIndex == index && (int)bb.phase == 0) {
+			else if(bb.data.cellIndex == index && bb.phase == BallView.TouchPhase.None) {
 				return bb;
 			}
 		}

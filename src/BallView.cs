@@ -45,11 +45,11 @@ public class BallView {
         if ( _ball.ballType == BallData.BallType.ba ) {
             // Only ba, bb and bc types create an object; any other type leaves go null and the
             // Transform lookup below throws.
-            go = Object.Instantiate( Resources.Load<GameObject>("Prefabs/Ball/BallA") ) as GameObject;
+            go = Object.Instantiate( Resources.Load<GameObject>("Prefabs/Ball/BallA") );
         } else if ( _ball.ballType == BallData.BallType.bb ) {
-            go = Object.Instantiate( Resources.Load<GameObject> ( "Prefabs/Ball/BallB" ) ) as GameObject;
+            go = Object.Instantiate( Resources.Load<GameObject> ( "Prefabs/Ball/BallB" ) );
         } else if ( _ball.ballType == BallData.BallType.bc ) {
-            go = Object.Instantiate( Resources.Load<GameObject> ( "Prefabs/Ball/BallC" ) ) as GameObject;
+            go = Object.Instantiate( Resources.Load<GameObject> ( "Prefabs/Ball/BallC" ) );
         }
 
         tf = go.transform;
@@ -216,7 +216,7 @@ public class BallView {
         if ( BallNowAddStatus.GetInstance ().pierceCount > 0 ) {
             if ( goPierce == null ) {
                 GameObject go = BallConfig.GetGameObject ( BallAddStatus.Pierce );
-                goPierce = Object.Instantiate ( go ) as GameObject;
+                goPierce = Object.Instantiate ( go );
                 goPierce.transform.SetParent ( tfEffect, false );
             }
         } else {
@@ -237,7 +237,7 @@ public class BallView {
         }
         if ( BallNowAddStatus.GetInstance().ballAddStatus != BallAddStatus.None ) {
             GameObject go = BallConfig.GetGameObject( BallNowAddStatus.GetInstance().ballAddStatus );
-            goEffect = Object.Instantiate ( go ) as GameObject;
+            goEffect = Object.Instantiate ( go );
             goEffect.transform.SetParent ( tfEffect, false );
         }
     }

@@ -22,7 +22,7 @@ public class BuyGoldPanel : MonoBehaviour
         Transform tfContent = thisTF.Find("Content");
         foreach (int id in GlodConfig.idList)
         {
-            Transform tf = (Instantiate(Resources.Load<GameObject>("UI/2D/BuyGoldItem")) as GameObject).transform;
+            Transform tf = Instantiate(Resources.Load<GameObject>("UI/2D/BuyGoldItem")).transform;
             tf.SetParent(tfContent, false);
             tf.name = id.ToString();
             tf.Find("TextName").GetComponent<Text>().text = GlodConfig.GetName(id);

@@ -88,13 +88,13 @@ public class GameOverPanel : MonoBehaviour {
 
 				// Uses a separate UI root whose camera depth of 5 draws it over cameras with lower
 				// depth.
-				rootUI = Instantiate(Resources.Load<GameObject>("UI/UIRoot")) as GameObject;
+				rootUI = Instantiate(Resources.Load<GameObject>("UI/UIRoot"));
 
 				Transform uiRootTF = rootUI.transform;
 				Camera uiCamera = uiRootTF.Find("UICamera").GetComponent<Camera>();
 				uiCamera.depth = 5;
 
-				GameObject go = Instantiate(Resources.Load<GameObject>("UI/2D/FeedbackPanel")) as GameObject;
+				GameObject go = Instantiate(Resources.Load<GameObject>("UI/2D/FeedbackPanel"));
 				Transform goTF = go.transform;
 				goTF.SetParent(uiRootTF,false);
 				go.AddComponent<FeedbackPanel>();

@@ -23,7 +23,7 @@ public class GameScene : MonoBehaviour
         }
         GamerData.GetInstance().Init();
 
-        Transform tf3d = (Instantiate(Resources.Load<GameObject>("Prefabs/GameScene")) as GameObject).transform;
+        Transform tf3d = Instantiate(Resources.Load<GameObject>("Prefabs/GameScene")).transform;
         GameObject goTunnel = tf3d.Find("Tunnel").gameObject;
         goTunnel.AddComponent<SimpleUVAnimation>();
         goTunnel.AddComponent<TestColor>();
@@ -131,7 +131,7 @@ public class GameScene : MonoBehaviour
         GameObject go;
         if (!ballOvers.TryGetValue(bv, out go))
         {
-            go = Instantiate(Resources.Load<GameObject>("Prefabs/BallOver")) as GameObject;
+            go = Instantiate(Resources.Load<GameObject>("Prefabs/BallOver"));
             ballOvers.Add(bv, go);
         }
         go.transform.localPosition = BallView.locCellPositions[index - 1];

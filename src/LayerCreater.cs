@@ -26,7 +26,7 @@ public static class LayerCreater {
     }
 
 	public static GameObject GetLayer( LayerData layer ) {
-        GameObject goLayer = Object.Instantiate ( goLayerPrototype ) as GameObject;
+        GameObject goLayer = Object.Instantiate ( goLayerPrototype );
 
         Transform tfTiles = goLayer.transform.Find ( "Tiles" );
 
@@ -55,10 +55,10 @@ public static class LayerCreater {
             // With more than one Dong tile, every Dong uses the DongRed prefab instead.
             if ( layer.dongTilesCount > 1 && tiles[i].type == TileType.Dong ) {
                 goPrototype = TilesConfig.GetGameObject ( TileType.DongRed );
-                tileObj = Object.Instantiate ( goPrototype ) as GameObject;
+                tileObj = Object.Instantiate ( goPrototype );
             } else {
                 goPrototype = TilesConfig.GetGameObject ( tiles [i].type );
-                tileObj = Object.Instantiate ( goPrototype ) as GameObject;
+                tileObj = Object.Instantiate ( goPrototype );
             }
 
             Transform tfT = tileObj.transform;

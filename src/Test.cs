@@ -20,7 +20,7 @@ public class Test : MonoBehaviour {
 		var yScale=cScaler.referenceResolution.y;
 		// Blends the width and height ratios by matchWidthOrHeight. A 1080-wide screen, 720
 		// reference width and match 0 give scale 1.5.
-		float scale = (float)Screen.width/cScaler.referenceResolution.x*(1-cScaler.matchWidthOrHeight)+(float)Screen.height/cScaler.referenceResolution.y*cScaler.matchWidthOrHeight;        
+		float scale = Screen.width/cScaler.referenceResolution.x*(1-cScaler.matchWidthOrHeight)+Screen.height/cScaler.referenceResolution.y*cScaler.matchWidthOrHeight;        
 		Vector2 screenpos = RectTransformUtility.WorldToScreenPoint(Camera.main,wordPosition);
 		return new Vector2(screenpos.x/scale, screenpos.y/scale);
     }

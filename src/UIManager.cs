@@ -14,7 +14,7 @@ public static class UIManager
     private static readonly string rootFileName = "UI/";
     public static GameObject AddRoot()
     {
-        rootUI = Object.Instantiate(Resources.Load<GameObject>(rootFileName + "UIRoot")) as GameObject;
+        rootUI = Object.Instantiate(Resources.Load<GameObject>(rootFileName + "UIRoot"));
 
         canvas = rootUI.GetComponent<Canvas>();
         rootTransForm = rootUI.transform;
@@ -25,7 +25,7 @@ public static class UIManager
 
     public static GameObject AddUI2D(string file)
     {
-        GameObject go = Object.Instantiate(Resources.Load<GameObject>(rootFileName + "2D/" + file)) as GameObject;
+        GameObject go = Object.Instantiate(Resources.Load<GameObject>(rootFileName + "2D/" + file));
         // Logs the failed load, but the next line still dereferences go, so a missing prefab
         // throws right after the log.
         if (!go)
@@ -42,7 +42,7 @@ public static class UIManager
     /// </summary>
     public static GameObject AddUI3D(string file)
     {
-        GameObject go = Object.Instantiate(Resources.Load<GameObject>(rootFileName + "3D/" + file)) as GameObject;
+        GameObject go = Object.Instantiate(Resources.Load<GameObject>(rootFileName + "3D/" + file));
         if (!go)
         {
             Debug.LogError("UIManager::AddUI2D, " + file + " load failed!!");
