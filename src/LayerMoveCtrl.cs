@@ -217,29 +217,29 @@ public class LayerMoveCtrl
                     nowLayerStatus = NowLayerStatus.one;
                     layer = GamerData.GetInstance().nowLayer;
                     GameObject lastGo = LayerCreater.GetLayer(layer);
-                    Transform[] yyy;
-                    Transform[] zzz;
+                    Transform[] nowGreenLights;
+                    Transform[] nowRedLights;
                     if (Guide.isGuide)
                     {
-                        zzz = LayerCreater.tfRedLights;
+                        nowRedLights = LayerCreater.tfRedLights;
                         if (redLights.Count == 0)
                         {
-                            redLights.Add(zzz);
+                            redLights.Add(nowRedLights);
                         }
                         else
                         {
-                            redLights[0] = zzz;
+                            redLights[0] = nowRedLights;
                         }
                     }
 
-                    yyy = LayerCreater.tfLights;
+                    nowGreenLights = LayerCreater.tfLights;
                     if (greenLights.Count == 0)
                     {
-                        greenLights.Add(yyy);
+                        greenLights.Add(nowGreenLights);
                     }
                     else
                     {
-                        greenLights[0] = yyy;
+                        greenLights[0] = nowGreenLights;
                     }
                     if (tfLocks.Count == 0)
                     {
@@ -271,29 +271,29 @@ public class LayerMoveCtrl
                         nowLayerStatus = NowLayerStatus.two;
                         layer = GamerData.GetInstance().GetNextLayer();
                         GameObject nextGo = LayerCreater.GetLayer(layer);
-                        Transform[] yyy2;
-                        Transform[] zzz2;
+                        Transform[] nextGreenLights;
+                        Transform[] nextRedLights;
                         if (Guide.isGuide)
                         {
-                            zzz2 = LayerCreater.tfRedLights;
+                            nextRedLights = LayerCreater.tfRedLights;
                             if (redLights.Count == 1)
                             {
-                                redLights.Add(zzz2);
+                                redLights.Add(nextRedLights);
                             }
                             else
                             {
-                                redLights[1] = zzz2;
+                                redLights[1] = nextRedLights;
                             }
                         }
 
-                        yyy2 = LayerCreater.tfLights;
+                        nextGreenLights = LayerCreater.tfLights;
                         if (greenLights.Count == 1)
                         {
-                            greenLights.Add(yyy2);
+                            greenLights.Add(nextGreenLights);
                         }
                         else
                         {
-                            greenLights[1] = yyy2;
+                            greenLights[1] = nextGreenLights;
                         }
                         if (tfLocks.Count == 1)
                         {

@@ -49,23 +49,23 @@ public class LayerRanConfig
         int nullnum;			//洞穴的数量
         int dong;				//穿透层的数量
         int noGoldPro;			//普通道具概率
-        int Pro;
-        LayerData data1;		//层的数据
-        TileData[] tileDataData;		//方块数据
+        int goldPro;
+        LayerData layer;		//层的数据
+        TileData[] tiles;		//方块数据
         for (int i = 0; i < count; i++)
         {
             hard = GetHard(idList[i]);
             nullnum = GetNull(idList[i]);
             dong = GetDong(idList[i]);
             noGoldPro = GetNoGoldPro(idList[i]);
-            Pro = GetPro(idList[i]);
-            data1 = new LayerData(i);
-            tileDataData = new TileData[12];
+            goldPro = GetGoldPro(idList[i]);
+            layer = new LayerData(i);
+            tiles = new TileData[12];
             // Solid, Null and Dong tiles go into distinct empty slots, so Hard+Null+Dong must be
             // at most 12 or crateTile never ends.
-            crateTile(tileDataData, hard, TileType.Solid);
-            crateTile(tileDataData, nullnum, TileType.Null);
-            crateTile(tileDataData, dong, TileType.Dong);
+            crateTile(tiles, hard, TileType.Solid);
+            crateTile(tiles, nullnum, TileType.Null);
+            crateTile(tiles, dong, TileType.Dong);
             // Range(1,101) gives 1..100, so NoGoldPro is a percent; for example 30 means a 30%
             // chance of placing one special item.
             if (UnityEngine.Random.Range(1, 101) <= noGoldPro)
@@ -76,37 +76,37 @@ public class LayerRanConfig
                 int noGoldLoc = UnityEngine.Random.Range(0, 12);
                 if (noGoldType == 1)
                 {
-                    tileDataData[noGoldLoc] = new TileData(noGoldLoc, TileType.God10);
+                    tiles[noGoldLoc] = new TileData(noGoldLoc, TileType.God10);
                 }
                 else if (noGoldType == 2)
                 {
-                    tileDataData[noGoldLoc] = new TileData(noGoldLoc, TileType.Ignore);
+                    tiles[noGoldLoc] = new TileData(noGoldLoc, TileType.Ignore);
                 }
                 else if (noGoldType == 3)
                 {
-                    tileDataData[noGoldLoc] = new TileData(noGoldLoc, TileType.pierce);
+                    tiles[noGoldLoc] = new TileData(noGoldLoc, TileType.pierce);
                 }
                 else if (noGoldType == 4)
                 {
-                    tileDataData[noGoldLoc] = new TileData(noGoldLoc, TileType.Score);
+                    tiles[noGoldLoc] = new TileData(noGoldLoc, TileType.Score);
                 }
                 else if (noGoldType == 5)
                 {
-                    tileDataData[noGoldLoc] = new TileData(noGoldLoc, TileType.Slow);
+                    tiles[noGoldLoc] = new TileData(noGoldLoc, TileType.Slow);
                 }
             }
             // GoldPro is also a percent and may overwrite any slot, including the special item.
-            if (UnityEngine.Random.Range(1, 101) <= Pro)
+            if (UnityEngine.Random.Range(1, 101) <= goldPro)
             {
                 int GoldLoc = UnityEngine.Random.Range(0, 12);
-                tileDataData[GoldLoc] = new TileData(GoldLoc, TileType.Glod);
+                tiles[GoldLoc] = new TileData(GoldLoc, TileType.Glod);
             }
             // Slots left unfilled stay null and are passed to AddTile as null.
             for (int ii = 0; ii < 12; ii++)
             {
-                data1.AddTile(ii, tileDataData[ii]);
+                layer.AddTile(ii, tiles[ii]);
             }
-            LayerData.allLayers.Add(data1);
+            LayerData.allLayers.Add(layer);
         }
     }
 
@@ -152,7 +152,7 @@ public class LayerRanConfig
         return Int32.Parse(((Hashtable)htDatas[id])["NoGoldPro"].ToString());
     }
 
-    public static int GetPro(int id)
+    public static int GetGoldPro(int id)
     {
         return Int32.Parse(((Hashtable)htDatas[id])["GoldPro"].ToString());
     }

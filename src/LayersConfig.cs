@@ -21,14 +21,14 @@ public class LayersConfig
         Dictionary<string, string> data;
         Hashtable ht;
         int id;
-        LayerData a;
+        LayerData layer;
         TileData tile;
         int Loc = 0;
         for (int i = 0; i < count; i++)
         {
             data = datas[i];
             id = Convert.ToInt32(data["ID"]);
-            a = new LayerData(id);
+            layer = new LayerData(id);
             idList.Add(id);
 
             htDatas.Add(id, new Hashtable());
@@ -49,10 +49,10 @@ public class LayersConfig
                     // A blank cell becomes tile type 0.
                     tile = new TileData(Loc, (TileType)(int.Parse(string.IsNullOrEmpty(pair.Value) ? "0" : pair.Value)));
                     // Slot numbers in the file start at 1, so for example Loc1 goes into index 0.
-                    a.AddTile(Loc - 1, tile);
+                    layer.AddTile(Loc - 1, tile);
                 }
             }
-            LayerData.allLayers.Add(a);
+            LayerData.allLayers.Add(layer);
         }
     }
 }

@@ -17,13 +17,13 @@ namespace AdStir
 		public static Dictionary<string, string> toDictionary(string ltsv)
 		{
 			Dictionary<string, string> dictionary = new Dictionary<string, string>();
-			string[] array = ltsv.Split(LTSV.tab);
-			foreach (string text in array)
+			string[] fields = ltsv.Split(LTSV.tab);
+			foreach (string field in fields)
 			{
-				string[] array2 = text.Split(LTSV.colon, 2);
-				if (array2.Length == 2)
+				string[] labelAndValue = field.Split(LTSV.colon, 2);
+				if (labelAndValue.Length == 2)
 				{
-					dictionary[array2[0]] = array2[1];
+					dictionary[labelAndValue[0]] = labelAndValue[1];
 				}
 			}
 			return dictionary;
@@ -34,16 +34,16 @@ namespace AdStir
 		/// </summary>
 		public static string fromDictionary(Dictionary<string, string> dict)
 		{
-			string[] array = new string[dict.Count];
-			int num = 0;
+			string[] fields = new string[dict.Count];
+			int index = 0;
 			StringBuilder stringBuilder = new StringBuilder();
-			foreach (KeyValuePair<string, string> current in dict)
+			foreach (KeyValuePair<string, string> pair in dict)
 			{
 				stringBuilder.Length = 0;
-				array[num] = stringBuilder.Append(current.Key).Append(":").Append(current.Value).ToString();
-				num++;
+				fields[index] = stringBuilder.Append(pair.Key).Append(":").Append(pair.Value).ToString();
+				index++;
 			}
-			return string.Join("\t", array);
+			return string.Join("\t", fields);
 		}
 	}
 }
