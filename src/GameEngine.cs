@@ -27,7 +27,7 @@ public class GameEngine : MonoBehaviour
 		// ms.
 		if (deltaTime >= 1.0f) 
 		{
-			fpsString = (string.Format("{0:F} fps, {1:F} ms",  count / deltaTime,  deltaTime / count * 1000.0f));
+			fpsString = string.Format("{0:F} fps, {1:F} ms",  count / deltaTime,  deltaTime / count * 1000.0f);
 			deltaTime = 0;
 			count = 0;
 		}

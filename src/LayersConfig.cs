@@ -47,7 +47,7 @@ public class LayersConfig
                 {
                     Loc = int.Parse(pair.Key.Substring(3));
                     // A blank cell becomes tile type 0.
-                    tile = new TileData(Loc, (TileType)(int.Parse(string.IsNullOrEmpty(pair.Value) ? "0" : pair.Value)));
+                    tile = new TileData(Loc, (TileType)int.Parse(string.IsNullOrEmpty(pair.Value) ? "0" : pair.Value));
                     // Slot numbers in the file start at 1, so for example Loc1 goes into index 0.
                     layer.AddTile(Loc - 1, tile);
                 }

@@ -129,7 +129,7 @@ public class MainGamePanel :MonoBehaviour {
 
         // Pops from 0 to full size over 0.3 s. SetUpdate(true) runs the tween on unscaled time, so
         // it still animates while timeScale is 0.
-        txtBallStatusCount.rectTransform.localScale = (Vector2.zero);
+        txtBallStatusCount.rectTransform.localScale = Vector2.zero;
         Tweener t = txtBallStatusCount.rectTransform.DOScale(Vector3.one, 0.3f);
         t.SetUpdate(true);
         t.SetEase(Ease.Linear);

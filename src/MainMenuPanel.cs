@@ -116,11 +116,11 @@ public class MainMenuPanel : MonoBehaviour
         string url = string.Empty;
         if (Global.isAndroid)
         {
-            url = string.Format("https://play.google.com/store/apps/developer?id=AlleVan,Inc.", new object[0]);
+            url = "https://play.google.com/store/apps/developer?id=AlleVan,Inc.";
         }
         else
         {
-            url = string.Format("itms-apps://itunes.apple.com/jp/artist/allevan-inc./id891584645", new object[0]);
+            url = "itms-apps://itunes.apple.com/jp/artist/allevan-inc./id891584645";
         }
         Application.OpenURL(url);
     }

@@ -42,7 +42,7 @@ public class OptionPanel : MonoBehaviour
         ToggleJP.isOn = Global.langType == LangType.jp;
 
         goSoundOn.SetActive(AudioManager.Instance.isMusic);
-        goSoundOff.SetActive(!(AudioManager.Instance.isMusic));
+        goSoundOff.SetActive(!AudioManager.Instance.isMusic);
 
         goGuideOn.SetActive(UserData.GetGuide() == 1);
         goGuideOff.SetActive(!(UserData.GetGuide() == 1));

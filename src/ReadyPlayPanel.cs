@@ -115,7 +115,7 @@ public class ReadyPlayPanel : MonoBehaviour
         else
         {
             GameObject g = tf.Find("Select").gameObject;
-            g.SetActive(!(g.activeInHierarchy));
+            g.SetActive(!g.activeInHierarchy);
             if (ids.Contains(id))
             {
                 ids.Remove(id);
