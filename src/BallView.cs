@@ -91,7 +91,7 @@ public class BallView {
             if ( newPos.y < Bottom ) {
                 newPos.y = Bottom;
             }
-            tf.transform.position = newPos;
+            tf.position = newPos;
         }
 
         nowMoveindex = data.cellIndex;
@@ -119,7 +119,7 @@ public class BallView {
             if ( newPos.y < Bottom ) {
                 newPos.y = Bottom;
             }
-            tf.transform.position = newPos;
+            tf.position = newPos;
             phase = TouchPhase.Moved;
 
             //检查当前格子是否变化

@@ -75,7 +75,7 @@ public class HelpPanel : MonoBehaviour {
 		Transform tf;
 		GameObject go;
 		
-		private Text tTile;
+		private Text tTitle;
 		private Text tDep;
 		
 		public bool isShow;
@@ -86,7 +86,7 @@ public class HelpPanel : MonoBehaviour {
 			go.SetActive(false);
 
 			tf = go.transform;
-			tTile = tf.Find("TextTitle").GetComponent<Text>();
+			tTitle = tf.Find("TextTitle").GetComponent<Text>();
 			tDep = tf.Find("TextDescription").GetComponent<Text>();
 		}
 
@@ -100,7 +100,7 @@ public class HelpPanel : MonoBehaviour {
 		{
 			go.SetActive(true);
 			isShow = true;
-			tTile.text = TutorialConfig.GetName(id);
+			tTitle.text = TutorialConfig.GetName(id);
 			tDep.text = TutorialConfig.GetDescription(id);
 		}
 

@@ -15,7 +15,7 @@ public class Test : MonoBehaviour {
 	}
 
 	public Vector2 WordToScenePoint(Vector3 wordPosition) {
-		UnityEngine.UI.CanvasScaler cScaler=GameObject.Find("UIRoot(Clone)").gameObject.GetComponent<UnityEngine.UI.CanvasScaler>();
+		UnityEngine.UI.CanvasScaler cScaler=GameObject.Find("UIRoot(Clone)").GetComponent<UnityEngine.UI.CanvasScaler>();
 		var xScale=cScaler.referenceResolution.x;
 		var yScale=cScaler.referenceResolution.y;
 		// Blends the width and height ratios by matchWidthOrHeight. A 1080-wide screen, 720
@@ -38,7 +38,7 @@ public class Test : MonoBehaviour {
 			Camera.main,
 			out newPos
 		)) {
-			tfCube.transform.position = newPos;
+			tfCube.position = newPos;
 		}
 	}
 }
